@@ -57,13 +57,13 @@ namespace world2
             // deletion.
             if (position.X < 0 - offside)
                 this.delete_me = true;
-            if (position.X > Planet.worldWidth + offside)
+            if (position.X > Game1.screenWidth + offside)
                 this.delete_me = true;
 
             if (position.Y < 0 - offside)
                 this.delete_me = true;
 
-            if (position.Y > Planet.worldHeight + offside)
+            if (position.Y > Game1.screenHeight + offside)
                 this.delete_me = true;
 
 
