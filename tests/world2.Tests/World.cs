@@ -12,7 +12,6 @@ namespace world2.Tests
     {
         public static readonly GameTime Frame = new GameTime(TimeSpan.Zero, TimeSpan.FromMilliseconds(16));
 
-        public readonly GameFixture Fixture;
         public readonly Sun Sun;
         public readonly Planet Planet;
         public readonly List<SpaceObject> Objects = new List<SpaceObject>();
@@ -20,7 +19,6 @@ namespace world2.Tests
 
         public World(GameFixture fixture)
         {
-            Fixture = fixture;
             Sun = new Sun(fixture.Texture(128), 512, 384);
             Planet = new Planet(fixture.Texture(256), Sun);
             Planet.position = new Vector2(512, 384);
