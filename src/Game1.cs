@@ -868,7 +868,8 @@ namespace world2
         /// <summary>
         /// Each frame every person can die from air quality with chance 1 in (blue*15 + 200). That
         /// is 1 in 4025 with clean air and 1 in 200 when blue is 0. During drought (water below
-        /// getScaledInt(50)) there is an extra 3 in 1200 chance.
+        /// getScaledInt(50)) there is an extra 3 in 1200 chance. A person dies at most once, and the
+        /// i-- revisits the index that the next item has shifted into.
         /// </summary>
         public void Death()
         {
@@ -881,11 +882,13 @@ namespace world2
                     {
                         objects.Remove(temp);
                         planet.Died();
+                        i--;
                     }
-                    if (planet.water_score < getScaledInt(50) && depopulate.Next(0, 1200) < 3)
+                    else if (planet.water_score < getScaledInt(50) && depopulate.Next(0, 1200) < 3)
                     {
                         objects.Remove(temp);
                         planet.Died();
+                        i--;
                     }
                 }
             }

@@ -1,5 +1,6 @@
 using System;
 using System.Linq;
+using System.Reflection;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Graphics;
 using Xunit;
@@ -154,6 +155,42 @@ namespace world2.Tests
             Assert.Contains(true, Enumerable.Range(0, 1000).Select(_ => p.Reproduce()));
             p.number_people = (int)Math.Ceiling(p.max_pop);
             Assert.DoesNotContain(true, Enumerable.Range(0, 1000).Select(_ => p.Reproduce()));
+        }
+
+        /// <summary>Rolls the lowest value every time, so every death roll succeeds.</summary>
+        class AlwaysLowest : Random
+        {
+            public override int Next(int minValue, int maxValue) => minValue;
+        }
+
+        [Fact]
+        public void DroughtAndDirtyAirKillEachPersonOnce()
+        {
+            var w = new World(fixture);
+            w.Planet.water_score = 0;
+            for (int i = 0; i < 3; i++)
+                w.Add(new Person(new[] { T(16) }, w.Planet), 0, 0).SetRotation(i);
+            w.Planet.number_people = 3;
+
+            Game1 game = fixture.Game;
+            var fields = new[] { "objects", "planet", "depopulate" }.Select(name =>
+                typeof(Game1).GetField(name, BindingFlags.NonPublic | BindingFlags.Instance)).ToArray();
+            object[] saved = fields.Select(f => f.GetValue(game)).ToArray();
+            object[] world = { w.Objects, w.Planet, new AlwaysLowest() };
+            for (int i = 0; i < fields.Length; i++)
+                fields[i].SetValue(game, world[i]);
+            try
+            {
+                game.Death();
+            }
+            finally
+            {
+                for (int i = 0; i < fields.Length; i++)
+                    fields[i].SetValue(game, saved[i]);
+            }
+
+            Assert.Equal(w.Planet, Assert.Single(w.Objects));
+            Assert.Equal(0, w.Planet.number_people);
         }
 
         [Fact]
