@@ -800,8 +800,8 @@ namespace world2
                         {
                             var releasedV = releasedPosition - held_object.position;
                             held_object.veolcity = releasedV / DRAG_FACTOR;
-                            held_object.tint = Color.White;
                         }
+                        held_object.tint = Color.White;
                         held_object = null;
                         objectHeld = false;
                     }

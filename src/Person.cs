@@ -120,9 +120,11 @@ namespace world2 {
                     if (so is Asteroid || so is Junk) {
                         Vector2 d = position - so.position;
                         if (Math.Abs(d.Length()) < radius + so.radius) {
-                            // Decrements the planet count directly; both collision hits in one
-                            // frame would each decrement it.
-                            planet.number_people--;
+                            // Decrements the planet count directly, once per death even when
+                            // several objects hit the person in one frame.
+                            if (!delete_me) {
+                                planet.number_people--;
+                            }
                             delete_me = true;
                         }
 

@@ -60,11 +60,11 @@ namespace world2
         {
             if (!is_collidable)
                 return;
-            // Two touching collidable objects give one reversal per overlapping neighbour, so
-            // three mutual overlaps cancel out.
+            // Only a velocity heading toward an overlapping neighbour is reversed, so a neighbour
+            // it is already leaving, or a contact lasting several frames, does not flip it back.
             foreach (SpaceObject s in objs)
                 if (this != s && s.is_collidable)
-                    if (Math.Abs((position - s.position).Length()) < this.radius + s.radius)
+                    if (Math.Abs((position - s.position).Length()) < this.radius + s.radius && Vector2.Dot(veolcity, s.position - position) > 0)
                         veolcity = -veolcity;
         }
  

@@ -58,6 +58,10 @@ namespace world2 {
         public void setAngle(int X, int Y) {
             double ux = X - midx;
             double uy = Y - midy;
+            // The midpoint itself gives no direction, so the angle is kept.
+            if (ux == 0.0 && uy == 0.0) {
+                return;
+            }
             // Atan only covers minus half pi to half pi, so points left of the midpoint add
             // roughly pi to reach the other half of the circle.
             if (ux < 0.0f) {
