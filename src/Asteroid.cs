@@ -35,7 +35,7 @@ namespace world2 {
         }
 
         public override void Update(GameTime gt, List<SpaceObject> objs) {
-            position += veolcity;
+            position += velocity;
             rotation += rotation_rate;
 
             if (position.X < -100 || position.X > 1124) {
@@ -47,7 +47,7 @@ namespace world2 {
             }
 
             frame_position = position;
-            frame_veolocity = veolcity;
+            frame_velocity = velocity;
             frame_rotation = rotation;
         }
 
@@ -78,7 +78,7 @@ namespace world2 {
                         if (Math.Abs(d.Length()) < radius + so.radius) {
                             // One-dimensional elastic collision using snapshot velocities from
                             // this frame, so each side computes its bounce from the same data.
-                            veolcity = (Vector2.Multiply(frame_veolocity, mass - so.mass) + Vector2.Multiply(so.frame_veolocity, 2 * so.mass)) / (mass + so.mass);
+                            velocity = (Vector2.Multiply(frame_velocity, mass - so.mass) + Vector2.Multiply(so.frame_velocity, 2 * so.mass)) / (mass + so.mass);
                         }
                     }
                 }

@@ -39,7 +39,7 @@ namespace world2 {
         }
 
         public override void Update(GameTime gt, List<SpaceObject> part) {
-            position += veolcity;
+            position += velocity;
             rotation += rotation_rate;
 
             if (gt != null) {
@@ -70,7 +70,7 @@ namespace world2 {
             // Snapshot of this frame's motion, read by other objects' collision code so results do
             // not depend on the order objects are checked.
             frame_position = position;
-            frame_veolocity = veolcity;
+            frame_velocity = velocity;
             frame_rotation = rotation;
         }
 
@@ -99,7 +99,7 @@ namespace world2 {
                             // One-dimensional elastic collision formula applied per axis using the
                             // snapshot velocities. Equal masses swap velocities, for example
                             // masses 50 and 50 give the other object's velocity.
-                            veolcity = (Vector2.Multiply(frame_veolocity, mass - so.mass) + Vector2.Multiply(so.frame_veolocity, 2 * so.mass)) / (mass + so.mass);
+                            velocity = (Vector2.Multiply(frame_velocity, mass - so.mass) + Vector2.Multiply(so.frame_velocity, 2 * so.mass)) / (mass + so.mass);
                         }
                     }
 

@@ -33,7 +33,7 @@ namespace world2
         }
         public override void Update(GameTime gt, List<SpaceObject> part)
         {
-            position += this.veolcity;
+            position += this.velocity;
             rotation += rotation_rate;
 
             if (gt != null)
@@ -53,7 +53,7 @@ namespace world2
                 this.delete_me = true;
 
             frame_position = position;
-            frame_veolocity = veolcity;
+            frame_velocity = velocity;
             frame_rotation = rotation;
 
         }

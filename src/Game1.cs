@@ -326,7 +326,7 @@ namespace world2
                             Vector2 direction = planet.position - n.position;
                             direction.Normalize();
                             direction = Vector2.Multiply(direction, maxSpeed);
-                            n.veolcity = direction;
+                            n.velocity = direction;
                             objects.Add(n);
                             nature_count++;
                         }
@@ -342,7 +342,7 @@ namespace world2
                             Vector2 direction = planet.position - c.position;
                             direction.Normalize();
                             direction = Vector2.Multiply(direction, maxSpeed);
-                            c.veolcity = direction;
+                            c.velocity = direction;
                             objects.Add(c);
                             comet_count++;
                         }
@@ -359,7 +359,7 @@ namespace world2
                             Vector2 direction = planet.position - j.position;
                             direction.Normalize();
                             direction = Vector2.Multiply(direction, maxSpeed);
-                            j.veolcity = direction;
+                            j.velocity = direction;
                             objects.Add(j);
                             junk_count++;
                         }
@@ -376,7 +376,7 @@ namespace world2
                             Vector2 direction = planet.position - temp_asteroid.position;
                             direction.Normalize();
                             direction = Vector2.Multiply(direction, maxSpeed);
-                            temp_asteroid.veolcity = direction;
+                            temp_asteroid.velocity = direction;
                             asteroid_count++;
 
                             objects.Add(temp_asteroid);
@@ -799,7 +799,7 @@ namespace world2
                         if ((held_position - held_object.position).Length() < held_object.radius * 2)
                         {
                             var releasedV = releasedPosition - held_object.position;
-                            held_object.veolcity = releasedV / DRAG_FACTOR;
+                            held_object.velocity = releasedV / DRAG_FACTOR;
                         }
                         held_object.tint = Color.White;
                         held_object = null;

@@ -33,7 +33,7 @@ namespace world2 {
         }
 
         public override void Update(GameTime gt, List<SpaceObject> objs) {
-            position += veolcity;
+            position += velocity;
             rotation += rotation_rate;
 
             if (position.X < -100 || position.X > 1124) {
@@ -45,7 +45,7 @@ namespace world2 {
             }
 
             frame_position = position;
-            frame_veolocity = veolcity;
+            frame_velocity = velocity;
             frame_rotation = rotation;
         }
 
@@ -72,7 +72,7 @@ namespace world2 {
                         if (Math.Abs(d.Length()) < radius + so.radius) {
                             // Elastic bounce between two masses using this frame's snapshot
                             // velocities; with mass zero on both sides this divides by zero.
-                            veolcity = (Vector2.Multiply(frame_veolocity, mass - so.mass) + Vector2.Multiply(so.frame_veolocity, 2 * so.mass)) / (mass + so.mass);
+                            velocity = (Vector2.Multiply(frame_velocity, mass - so.mass) + Vector2.Multiply(so.frame_velocity, 2 * so.mass)) / (mass + so.mass);
                         }
                     }
                 }

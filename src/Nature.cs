@@ -50,7 +50,7 @@ namespace world2
         public override void Update(GameTime gt, List<SpaceObject> objs)
         {
     
-            position += this.veolcity;
+            position += this.velocity;
             rotation += rotation_rate;
 
             // Each edge is checked separately, so leaving by any one side marks the object for
@@ -68,7 +68,7 @@ namespace world2
 
 
             frame_position = position;
-            frame_veolocity = veolcity;
+            frame_velocity = velocity;
             frame_rotation = rotation;
 
         }
@@ -103,7 +103,7 @@ namespace world2
                         // pre-move frame velocities. Equal masses swap velocities. A body of mass
                         // 10 hitting mass 30 at rest gets -0.5 times its own velocity.
                         if (Math.Abs(dif.Length()) < this.radius + s.radius)
-                            this.veolcity = (Vector2.Multiply(this.frame_veolocity, this.mass - s.mass) + Vector2.Multiply(s.frame_veolocity, (2 * s.mass))) / (this.mass + s.mass);
+                            this.velocity = (Vector2.Multiply(this.frame_velocity, this.mass - s.mass) + Vector2.Multiply(s.frame_velocity, (2 * s.mass))) / (this.mass + s.mass);
 
                     }
 

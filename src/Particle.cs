@@ -56,7 +56,7 @@ namespace world2
         public override void Update(GameTime gt, List<SpaceObject> part)
         {
             
-            position += this.veolcity;
+            position += this.velocity;
             rotation += rotation_rate;
 
             // A null GameTime still moves the particle but never ages it, so it never gets
@@ -78,7 +78,7 @@ namespace world2
                 this.delete_me = true;
 
             frame_position = position;
-            frame_veolocity = veolcity;
+            frame_velocity = velocity;
             frame_rotation = rotation;
 
         }

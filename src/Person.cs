@@ -105,7 +105,7 @@ namespace world2 {
             }
 
             frame_position = position;
-            frame_veolocity = veolcity;
+            frame_velocity = velocity;
             frame_rotation = rotation;
         }
 

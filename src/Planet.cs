@@ -76,7 +76,7 @@ namespace world2 {
                 nature_score += 0.01;
             }
             frame_position = position;
-            frame_veolocity = veolcity;
+            frame_velocity = velocity;
             frame_rotation = rotation;
         }
 

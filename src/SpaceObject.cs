@@ -13,10 +13,10 @@ namespace world2
     public  class SpaceObject
     {
         public Vector2 position;
-        public Vector2 veolcity;
+        public Vector2 velocity;
 
         public Vector2 frame_position;
-        public Vector2 frame_veolocity;
+        public Vector2 frame_velocity;
         public float frame_rotation;
         public Vector2 origin;
         public float rotation;
@@ -64,8 +64,8 @@ namespace world2
             // it is already leaving, or a contact lasting several frames, does not flip it back.
             foreach (SpaceObject s in objs)
                 if (this != s && s.is_collidable)
-                    if (Math.Abs((position - s.position).Length()) < this.radius + s.radius && Vector2.Dot(veolcity, s.position - position) > 0)
-                        veolcity = -veolcity;
+                    if (Math.Abs((position - s.position).Length()) < this.radius + s.radius && Vector2.Dot(velocity, s.position - position) > 0)
+                        velocity = -velocity;
         }
  
     }

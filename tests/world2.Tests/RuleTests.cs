@@ -68,11 +68,11 @@ namespace world2.Tests
             var w = new World(fixture);
             var a = w.Add(new Asteroid(T(64), w.Planet, T(32)), -300, -200);
             var b = w.Add(new Junk(T(64), w.Planet), -270, -200);
-            a.veolcity = new Vector2(1, 0);
-            b.veolcity = new Vector2(-2, 0.5f);
+            a.velocity = new Vector2(1, 0);
+            b.velocity = new Vector2(-2, 0.5f);
             w.Step();
-            Assert.Equal(new Vector2(-2, 0.5f), a.veolcity);
-            Assert.Equal(new Vector2(1, 0), b.veolcity);
+            Assert.Equal(new Vector2(-2, 0.5f), a.velocity);
+            Assert.Equal(new Vector2(1, 0), b.velocity);
 
             Func<Planet, SpaceObject>[] hitters = { p => new Asteroid(T(64), p, T(32)), p => new Junk(T(64), p) };
             foreach (var hitter in hitters)
