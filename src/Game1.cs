@@ -178,7 +178,7 @@ namespace world2
                 {
                     p.speed = 0.001f;
                 }
-                p.SetRotation(rand.Next(- 50, 50) * (float)Math.PI / 180 + sun.angle);
+                p.SetRotation(rand.Next(-ANGLE_VARIATION, ANGLE_VARIATION) * (float)Math.PI / 180 + sun.angle);
                 objects.Add(p);
                 planet.number_people++;
                 p.Update(null , objects);
@@ -334,7 +334,7 @@ namespace world2
 
                     if (rand.Next(0, 1000) < 30)
                     {
-                        if (comet_count < 2)
+                        if (comet_count < MAX_COMET)
                         {
                             Comet c = new Comet(cometTexture , planet , comettrailTexture);
                             GenerateRandomSpaceObject(c);
@@ -351,7 +351,7 @@ namespace world2
 
                     if (rand.Next(0, 1000) < 30)
                     {
-                        if (junk_count < 4)
+                        if (junk_count < MAX_JUNK)
                         {
                             Junk j = new Junk(junkTextures[rand.Next(junkTextures.Length)], planet);
                             GenerateRandomSpaceObject(j);
@@ -470,7 +470,7 @@ namespace world2
                             {
                                 p.speed = 0.001f;
                             }
-                            p.rotation = rand.Next(-50, 50) * (float)Math.PI / 180 + sun.angle;
+                            p.rotation = rand.Next(-ANGLE_VARIATION, ANGLE_VARIATION) * (float)Math.PI / 180 + sun.angle;
                             objects.Add(p);
                         }
                         else
@@ -481,7 +481,7 @@ namespace world2
                             {
                                 p.speed = 0.001f;
                             }
-                            p.rotation = rand.Next(-50, 50) * (float)Math.PI / 180 + sun.angle;
+                            p.rotation = rand.Next(-ANGLE_VARIATION, ANGLE_VARIATION) * (float)Math.PI / 180 + sun.angle;
                             objects.Add(p);
                         }
 
@@ -499,7 +499,7 @@ namespace world2
                         MediaPlayer.Play(gameoverSong);
                         MediaPlayer.IsRepeating = false;
                     }
-                    else if (planet.mass > 12000)
+                    else if (planet.mass > Planet.MAX_MASS)
                     {
                         state = State.GAMEOVER_GOOD;
                         MediaPlayer.Stop();
@@ -703,7 +703,7 @@ namespace world2
                s.Draw(p_dead, new Vector2(512, 384), null, Color.White, planet.rotation, new Vector2(p_dead.Width / 2, p_dead.Height / 2), planet.getScale(), SpriteEffects.None, 1f);
             }
 
-            else if (planet.water_score < getScaledInt(offside) && planet.water_score >= getScaledInt(50))
+            else if (planet.water_score < getScaledInt(100) && planet.water_score >= getScaledInt(50))
             {
                 s.Draw(p_dry, new Vector2(512, 384), null, Color.White, planet.rotation, new Vector2(p_dry.Width / 2, p_dry.Height / 2), planet.getScale(), SpriteEffects.None, 1f);
             }
@@ -858,11 +858,11 @@ namespace world2
             return (int)(119.0 * (1.0 - ((float)getAirblue() / 255.0)));
         }
         /// <summary>
-        /// Green starts at offside (100) and loses up to 29. With blue 180 it is 100 - 8 = 92.
+        /// Green starts at 100 and loses up to 29. With blue 180 it is 100 - 8 = 92.
         /// </summary>
         public int getAirgreen()
         {
-            return Game1.offside - (int)(29.0 * (1.0 - ((float)getAirblue() / 255.0)));
+            return 100 - (int)(29.0 * (1.0 - ((float)getAirblue() / 255.0)));
         }
 
         /// <summary>

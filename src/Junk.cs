@@ -36,11 +36,11 @@ namespace world2 {
             position += velocity;
             rotation += rotation_rate;
 
-            if (position.X < -100 || position.X > 1124) {
+            if (position.X < -Game1.offside || position.X > Game1.screenWidth + Game1.offside) {
                 delete_me = true;
             }
 
-            if (position.Y < -100 || position.Y > 868) {
+            if (position.Y < -Game1.offside || position.Y > Game1.screenHeight + Game1.offside) {
                 delete_me = true;
             }
 
