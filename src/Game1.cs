@@ -606,7 +606,7 @@ namespace world2
                     sun.Draw(spriteBatch);
                     if (mouse.LeftButton == ButtonState.Pressed && sundrag) 
                     {
-                        spriteBatch.Draw(sungodTexture, new Vector2(sun.position.X, sun.position.Y), null, Color.White, 0f, new Vector2(sungodTexture.Width / 2, sungodTexture.Height / 2), 1f, 0, 1f);
+                        spriteBatch.Draw(sungodTexture, sun.position, null, Color.White, 0f, new Vector2(sungodTexture.Width / 2, sungodTexture.Height / 2), 1f, 0, 1f);
                     }
 
                     
@@ -640,13 +640,12 @@ namespace world2
 
                     if (objectHeld)
                         {
-                            var mouseV = new Vector2(mouse.X, mouse.Y);
                             // Draw your mouse custom texture here
                         if (!sundrag && 
-                                ((Object) held_object != (Object) planet) &&
+                                held_object != planet &&
                                 held_object != null )
                             {
-                                spriteBatch.Draw(earthgodTexture, new Vector2(held_object.position.X, held_object.position.Y), null, Color.White, 0f, new Vector2(earthgodTexture.Width / 2 - 30, earthgodTexture.Height / 2), 0.15f, 0, 1f);
+                                spriteBatch.Draw(earthgodTexture, held_object.position, null, Color.White, 0f, new Vector2(earthgodTexture.Width / 2 - 30, earthgodTexture.Height / 2), 0.15f, 0, 1f);
                             }
                         }
                     
@@ -657,7 +656,6 @@ namespace world2
                 case State.TITLE_SCREEN:
                     GraphicsDevice.Clear(Color.CornflowerBlue);
                     objectHeld = false;
-                    var mouseP = new Vector2(mouse.X, mouse.Y);
                    
                     DrawBackground();
                     spriteBatch.Draw(titlescreenTexture, screenRectangle, Color.White);
@@ -794,11 +792,10 @@ namespace world2
                     if (mouse.LeftButton == ButtonState.Released)
                     {
                         //if mouse released
-                        var releasedPosition = new Vector2(mouse.X, mouse.Y);
                         //check if is still inside
                         if ((held_position - held_object.position).Length() < held_object.radius * 2)
                         {
-                            var releasedV = releasedPosition - held_object.position;
+                            var releasedV = mousePosition - held_object.position;
                             held_object.velocity = releasedV / DRAG_FACTOR;
                         }
                         held_object.tint = Color.White;
@@ -855,14 +852,14 @@ namespace world2
         /// </summary>
         public int getAirred()
         {
-            return (int)(119.0 * (1.0 - ((float)getAirblue() / 255.0)));
+            return (int)(119.0 * (1.0 - (getAirblue() / 255.0)));
         }
         /// <summary>
         /// Green starts at 100 and loses up to 29. With blue 180 it is 100 - 8 = 92.
         /// </summary>
         public int getAirgreen()
         {
-            return 100 - (int)(29.0 * (1.0 - ((float)getAirblue() / 255.0)));
+            return 100 - (int)(29.0 * (1.0 - (getAirblue() / 255.0)));
         }
 
         /// <summary>
@@ -895,15 +892,14 @@ namespace world2
         }
 
         /// <summary>
-        /// The index is decremented and then incremented, so it stays at 0. Each pass removes the
-        /// head of the list until the list is empty. The type counters are decremented the same way
-        /// as in the removal loop in Update.
+        /// Each pass removes the head of the list until the list is empty. The type counters are
+        /// decremented the same way as in the removal loop in Update.
         /// </summary>
         public void killAll()
         {
-            for (int i = 0; i < objects.Count; i--, i++)
+            while (objects.Count > 0)
             {
-                SpaceObject temp = objects[i];
+                SpaceObject temp = objects[0];
                 if (temp is Asteroid)
                 {
                     small_explosionSFX.Play();
@@ -927,11 +923,7 @@ namespace world2
                 objects.Remove(temp);
             }
 
-            for (int i = 0; i < particles.Count; i--, i++)
-            {
-                SpaceObject temp_p = particles[i];
-                particles.Remove(temp_p);
-            }
+            particles.Clear();
         }
 
         private void DrawBackground()

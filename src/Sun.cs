@@ -65,9 +65,9 @@ namespace world2 {
             // Atan only covers minus half pi to half pi, so points left of the midpoint add
             // roughly pi to reach the other half of the circle.
             if (ux < 0.0f) {
-                angle = 3.14f + (float)Math.Atan(uy / ux) + 0.0f;
+                angle = 3.14f + (float)Math.Atan(uy / ux);
             } else {
-                angle = (float)Math.Atan(uy / ux) + 0.0f;
+                angle = (float)Math.Atan(uy / ux);
             }
         }
         public float getAngle() {
